@@ -37,8 +37,8 @@ public static class GameScene
 		game.fadeInfadeOut = Add<FadeInFadeOut> ("Fade");
 		game.familyController = Add<FamilyController> ("Family");
 		game.familyController.cubPrefab = Prefab ("Cub");
-		game.amubshController = Add<AmbushController> ("Ambushes");
-		game.amubshController.ambushPrefab = Prefab ("Ambush");
+		game.ambushController = Add<AmbushController> ("Ambushes");
+		game.ambushController.ambushPrefab = Prefab ("Ambush");
 		SoundManager sounds = game.soundManager = Add<SoundManager> ("Sounds");
 		sounds.audioSource = sounds.gameObject.AddComponent<AudioSource> ();
 		sounds.newQuestSound = new AudioClip { name = "new quest" };

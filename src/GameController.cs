@@ -7,7 +7,7 @@ public class GameController : MonoBehaviour
 	public Player player;
 	public FadeInFadeOut fadeInfadeOut;
 	public FamilyController familyController;
-	public AmbushController amubshController;
+	public AmbushController ambushController;
 	public SoundManager soundManager;
 	public GameObject enemyPrefab;
 	public Text achNotificationText;

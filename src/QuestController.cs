@@ -261,7 +261,7 @@ public class QuestController : MonoBehaviour
         {
             //enable ambushes across the map
             Controller.EnableAmbush();
-            GameController.SharedController().amubshController.ScheduleAmbush();
+            GameController.SharedController().ambushController.ScheduleAmbush();
         }
 
         // Any completion clears the hunt quest, so a later hunt cannot complete a quest that has

@@ -179,7 +179,7 @@ public class QuestTests : SceneTest
 		Touch (CurrentQuest ().gameObject);
 		Assert.Equal (1, PlayerPrefs.GetInt ("AmbushEnabled"));
 		Assert.Equal (0, Count ("Ambush(Clone)"));
-		Frames.Run (game.amubshController.ambushDelay);
+		Frames.Run (game.ambushController.ambushDelay);
 		Assert.Equal (1, Count ("Ambush(Clone)"));
 	}
 
